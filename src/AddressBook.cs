@@ -381,4 +381,16 @@ namespace CommonLibrary
 
         #endregion
     }
+
+    /// <summary>
+    /// Address book entries for a bound grid. An entry reports its changes here through Parent.
+    /// </summary>
+    [Serializable]
+    public class AddressBooks : BindingList<AddressBook>
+    {
+        internal void DataEntryClassChanged(AddressBook entry)
+        {
+            this.ResetItem(this.IndexOf(entry));
+        }
+    }
 }

@@ -263,4 +263,18 @@ namespace CommonLibrary
     }
 
     #endregion
+
+    #region BudgetList
+    /// <summary>
+    /// Budget lines for a bound grid. A line reports its changes here through Parent.
+    /// </summary>
+    [Serializable]
+    public class BudgetList : BindingList<Budget>
+    {
+        internal void DataEntryClassChanged(Budget budget)
+        {
+            this.ResetItem(this.IndexOf(budget));
+        }
+    }
+    #endregion
 }

@@ -15,6 +15,11 @@ namespace valnelia
         public int total { set { _total = value; } get { return _total; } }
     }
 
+    /// <summary>
+    /// Handler of webdata.bytesDownloaded.
+    /// </summary>
+    public delegate void BytesDownloadedEventHandler(ByteArgs e);
+
     class webdata
     {
         public static event BytesDownloadedEventHandler bytesDownloaded;
