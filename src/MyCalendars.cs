@@ -86,7 +86,7 @@ namespace CommonLibrary
                 {
                     if (itm.StartDate.Date == item.StartDate)
                     {
-                        if (itm.EndDate.Date == item.StartDate)
+                        if (itm.EndDate.Date == item.EndDate)
                         {
                             bIsChange = false;
                             break;
