@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading.Tasks;
+using System.Threading;
 using valnelia;
 using Xunit;
 
@@ -24,7 +24,7 @@ namespace CommonLibrary.Tests
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
-            Task server = Task.Run(() =>
+            var server = new Thread(() =>
             {
                 for (int i = 0; i < 2; i++)
                 {
@@ -41,6 +41,7 @@ namespace CommonLibrary.Tests
                     context.Response.Close();
                 }
             });
+            server.Start();
 
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(folder);
@@ -52,7 +53,7 @@ namespace CommonLibrary.Tests
                 string url = "http://127.0.0.1:" + port + "/";
                 Assert.True(webdata.downloadFromWeb(url, "update.bin", folder));
                 Assert.False(webdata.downloadFromWeb(url, "missing.bin", folder));
-                Assert.True(server.Wait(10000));
+                Assert.True(server.Join(10000));
 
                 Assert.Equal(content, File.ReadAllBytes(folder + "update.bin"));
                 Assert.False(File.Exists(folder + "missing.bin"));
