@@ -33,6 +33,7 @@ namespace CommonLibrary.Tests
             bills.AddUpdateItem(Edit(rent, "Rent due", May5.AddDays(1), May5.AddDays(3)), false);
             Assert.Equal("Rent due", bills.GetCalendarItem(rent.ID).Subject);
             Assert.Equal(May5, bills.GetCalendarItem(rent.ID).StartDate);
+            Assert.Equal(May5.AddDays(2), rent.EndDate);
             bills.AddUpdateItem(Edit(rent, "Rent moved", May5.AddDays(1), May5.AddDays(3)), true);
             Assert.Equal(May5.AddDays(1), rent.StartDate);
             Assert.Equal(May5.AddDays(3), rent.EndDate);
