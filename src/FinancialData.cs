@@ -816,7 +816,7 @@ namespace CommonLibrary
             // Down payment is either a fixed amount or a percent of PurchasePrice taken before
             // rebate and tax. In this branch the rebate comes off before tax. Example: price
             // 20000, rebate 1000, 5% tax, amount 2000 gives 19000 * 1.05 - 2000 = 17950.
-            if (this.ApplyRebate == CommonLibrary.ApplyRebate.ApplyAfterSaleTax)
+            if (this.ApplyRebate == CommonLibrary.ApplyRebate.ApplyBeforeSaleTax)
             {
                 if (DownPaymentOptions == DownPaymentOption.Amount)
                 {

@@ -19,10 +19,10 @@ namespace CommonLibrary.Tests
         }
 
         [Theory]
-        [InlineData(ApplyRebate.ApplyAfterSaleTax, DownPaymentOption.Amount, 2000, 17950)]
-        [InlineData(ApplyRebate.ApplyAfterSaleTax, DownPaymentOption.Percent, 10, 17950)]
-        [InlineData(ApplyRebate.ApplyBeforeSaleTax, DownPaymentOption.Amount, 2000, 18000)]
-        [InlineData(ApplyRebate.ApplyBeforeSaleTax, DownPaymentOption.Percent, 10, 18000)]
+        [InlineData(ApplyRebate.ApplyAfterSaleTax, DownPaymentOption.Amount, 2000, 18000)]
+        [InlineData(ApplyRebate.ApplyAfterSaleTax, DownPaymentOption.Percent, 10, 18000)]
+        [InlineData(ApplyRebate.ApplyBeforeSaleTax, DownPaymentOption.Amount, 2000, 17950)]
+        [InlineData(ApplyRebate.ApplyBeforeSaleTax, DownPaymentOption.Percent, 10, 17950)]
         public void LoanAmountFollowsRebateAndDownPaymentModes(ApplyRebate rebateMode, DownPaymentOption downPaymentMode, int downpayment, int expected)
         {
             var loan = new FinancialData { PurchasePrice = 20000, Rebate = 1000, SaleTax = 5, Downpayment = downpayment, ApplyRebate = rebateMode, DownPaymentOptions = downPaymentMode };
