@@ -5,11 +5,12 @@ using System.Xml.XPath;
 using System.Globalization;
 using System.Windows;
 using System.ComponentModel;
+using System.Reflection;
 namespace CommonLibrary
 {
     /// <summary>
     /// An address book entry, serialized to and from an AddressBook XML element. Edits through
-    /// IEditableObject keep a single-level snapshot.
+    /// IEditableObject keep a single-level snapshot of the public properties.
     /// </summary>
     [Serializable]
     public class AddressBook : IEditableObject
@@ -29,7 +30,7 @@ namespace CommonLibrary
             // CancelEdit keep the original one.
             if (!inTxn)
             {
-                this.backupData = this.entryData;
+                this.backupData = (AddressBook)this.MemberwiseClone();
                 inTxn = true;
             }
         }
@@ -40,6 +41,10 @@ namespace CommonLibrary
             if (inTxn)
             {
                 this.entryData = this.backupData;
+                foreach (PropertyInfo property in typeof(AddressBook).GetProperties())
+                {
+                    property.SetValue(this, property.GetValue(this.entryData, null), null);
+                }
                 inTxn = false;
             }
         }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Globalization;
+using System.Reflection;
 
 namespace CommonLibrary
 {
@@ -23,20 +24,23 @@ namespace CommonLibrary
         {
             if (!inTxn)
             {
-                this.backupData = this.entryData;
+                this.backupData = (Budget)this.MemberwiseClone();
                 inTxn = true;
             }
         }
 
         /// <summary>
-        /// Only the entryData reference is set back. Properties such as Goal and Category are left
-        /// as they are.
+        /// Sets every public property, such as Goal and Category, back to its BeginEdit value.
         /// </summary>
         void IEditableObject.CancelEdit()
         {
             if (inTxn)
             {
                 this.entryData = this.backupData;
+                foreach (PropertyInfo property in typeof(Budget).GetProperties())
+                {
+                    property.SetValue(this, property.GetValue(this.entryData, null), null);
+                }
                 inTxn = false;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using Xunit;
 
 namespace CommonLibrary.Tests
@@ -19,6 +20,11 @@ namespace CommonLibrary.Tests
                 Email = "ann@example.com", AlternateEmail = "ann2@example.com", Note = "a <note> & more",
                 EditOption = EditOption.Delete, Check = true
             };
+            IEditableObject edit = entry;
+            edit.BeginEdit();
+            entry.Name = "Changed";
+            edit.CancelEdit();
+            Assert.Equal("Ann Lee", entry.Name);
 
             Same.Properties(entry, Same.RoundTrip(entry));
         }
@@ -42,6 +48,11 @@ namespace CommonLibrary.Tests
         public void BudgetRoundTripKeepsAmountsCategoryAndTheDateOfCreation()
         {
             var budget = new Budget("Groceries", 450.25m) { Spending = 120.5m, Remaining = 329.75m, CreatedDate = Created, EditOptions = EditOption.DoNotSave };
+            IEditableObject edit = budget;
+            edit.BeginEdit();
+            budget.Goal = 1;
+            edit.CancelEdit();
+            Assert.Equal(450.25m, budget.Goal);
 
             var loaded = Same.RoundTrip(budget);
 
