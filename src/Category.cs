@@ -100,14 +100,14 @@ namespace CommonLibrary
         {
         }
         /// <summary>
-        /// Marks only the first name match, compared ignoring case. With no match the list is
-        /// unchanged.
+        /// Marks only the first name match not already flagged Delete, compared ignoring case.
+        /// With no match the list is unchanged.
         /// </summary>
         public void SetDeleteFlag(string name)
         {
             foreach (MyCategory item in this)
             {
-                if (item.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
+                if (item.Name.Equals(name, StringComparison.OrdinalIgnoreCase) && item.MyEditOption != EditOption.Delete)
                 {
                     item.MyEditOption = EditOption.Delete;
                     break;

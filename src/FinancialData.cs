@@ -107,6 +107,12 @@ namespace CommonLibrary
 
             copyData.InterestRate2= InterestRate2;
 
+            copyData.PropertyTax = PropertyTax;
+            copyData.HomeInsurance = HomeInsurance;
+            copyData.OtherDeducations = OtherDeducations;
+            copyData.FindingValueType = FindingValueType;
+            copyData.AnnuityCalculateType = AnnuityCalculateType;
+
             foreach (AdditionalPayment data in AdditonalPaymentList)
             {
                 AdditionalPayment additionalPayment = new AdditionalPayment();

@@ -281,6 +281,8 @@ namespace CommonLibrary.Tests
             Assert.Equal("Water", copy.MonthlyExpenseList[0].Description);
             Assert.Equal(1000, copy.MonthlyIncomeList[0].Amount);
             Assert.NotEqual(loan.MonthlyIncomeList[0].ID, copy.MonthlyIncomeList[0].ID);
+            copy.ID = loan.ID;
+            Same.Properties(loan, copy);
         }
 
         [Fact]

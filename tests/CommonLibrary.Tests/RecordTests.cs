@@ -73,6 +73,8 @@ namespace CommonLibrary.Tests
             Assert.Equal(EditOption.Delete, categories[0].MyEditOption);
             Assert.True(categories.AddNewCategory("Food"));
             Assert.True(categories.AddNewCategory("Rent"));
+            categories.SetDeleteFlag("Food");
+            Assert.Equal(EditOption.Delete, categories[1].MyEditOption);
             Assert.Equal(3, categories.Count);
 
             var loaded = new MyCategoires();
