@@ -126,7 +126,9 @@ namespace CommonLibrary
             Message.From = new MailAddress(EmailAccount.EmailAddress);
 
             Message.IsBodyHtml = true;
-            return SendMail(Message, EmailAccount);
+            bool retValue = SendMail(Message, EmailAccount);
+            Message.Dispose();
+            return retValue;
         }
         /// <summary>
         /// Any exception from client setup or sending is swallowed and reported only as false, so
@@ -135,9 +137,10 @@ namespace CommonLibrary
         public static bool SendMail(MailMessage Message, Email EmailAccount)
         {
             bool retValue = true;
+            System.Net.Mail.SmtpClient Client = null;
             try
             {
-                System.Net.Mail.SmtpClient Client = new System.Net.Mail.SmtpClient(EmailAccount.EmailServer);
+                Client = new System.Net.Mail.SmtpClient(EmailAccount.EmailServer);
                 // SmtpClient rejects a port of 0 or less, so an account still at the default port
                 // ends in a false return.
                 Client.Port = EmailAccount.EmailPort;
@@ -157,6 +160,11 @@ namespace CommonLibrary
             catch
             {
                 retValue = false;
+            }
+            finally
+            {
+                if (Client != null)
+                    Client.Dispose();
             }
             return retValue;
         }

@@ -95,7 +95,8 @@ namespace CommonLibrary
 		{
 			// Converts Drawing.Icon -> Drawing.Bitmap -> PNG bytes -> MemoryStream -> PngBitmapDecoder -> frame[0] (first image in PNG) -> eventually a System.Windows.Media.ImageSource (which can be assigned to .Icon)
 			MemoryStream ms = new MemoryStream() ;
-			WinFormsIcon.ToBitmap().Save( ms, Drawing.Imaging.ImageFormat.Png ) ;
+			using ( Drawing.Bitmap bitmap = WinFormsIcon.ToBitmap() )
+				bitmap.Save( ms, Drawing.Imaging.ImageFormat.Png ) ;
 			// Save leaves the stream at its end, so rewind it for the decoder to read from the
 			// first byte.
 			ms.Seek( 0, System.IO.SeekOrigin.Begin ) ;

@@ -30,12 +30,13 @@ namespace valnelia
         /// </summary>
         public static bool downloadFromWeb(string URL, string file, string targetFolder)
         {
+            WebResponse myResp = null;
             try
             {
                 byte[] allBytes = new byte[0];
                 // URL and file are joined with no separator, so URL must end with "/".
                 WebRequest myReq = WebRequest.Create(URL + file);
-                WebResponse myResp = myReq.GetResponse();
+                myResp = myReq.GetResponse();
                 Stream myStream = myResp.GetResponseStream();
                 byte[] buffer = new byte[1024];
                 // ContentLength is -1 when the server sends no length, so total can be -1 in every
@@ -98,6 +99,8 @@ namespace valnelia
             }
             catch (Exception)
             {
+                if (myResp != null)
+                    myResp.Close();
                 return false;
             }
         }
