@@ -238,10 +238,7 @@ namespace CommonLibrary
         /// </summary>
         public void LoadSerialization(XmlNode node)
         {
-            CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
-
             #region ID
-            ;
             XmlNode childNode = node.SelectSingleNode("ID");
             if (childNode != null)
             {
@@ -379,7 +376,7 @@ namespace CommonLibrary
             {
                 // Only the exact text "1" counts as true. Anything else, including "true", gives
                 // false.
-                Check = childNode.InnerText == "1" ? true : false;
+                Check = childNode.InnerText == "1";
             }
             #endregion
         }

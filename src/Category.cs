@@ -36,10 +36,7 @@ namespace CommonLibrary
         }
         void LoadSerialization(XmlNode node)
         {
-            CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
-
             #region ID
-            ;
             XmlNode childNode = node.SelectSingleNode("ID");
             if (childNode != null)
             {

@@ -345,7 +345,7 @@ namespace CommonLibrary
 
             element = node.SelectSingleNode("ApplyAll");
             if (element != null)
-                this.ApplyAll = element.InnerText == "1" ? true : false;
+                this.ApplyAll = element.InnerText == "1";
 
             element = node.SelectSingleNode("CalculateTerm");
             if (element != null)

@@ -96,7 +96,7 @@ namespace CommonLibrary
             {
                 // Only the exact text "1" gives true. "true", " 1" or an empty element all give
                 // false.
-                this.IsAdmin = tmpNode.InnerText == "1" ? true : false;
+                this.IsAdmin = tmpNode.InnerText == "1";
             }
 
             tmpNode = node.SelectSingleNode("SecureKey");
