@@ -670,33 +670,31 @@ namespace CommonLibrary
         /// <param name="options">The options.</param>
         public void UpdateTermInYear(CalculatorCompoundOption options)
         {
-            // The local copy shadows the property. The result is fractional, for example 30
-            // monthly periods give 2.5 years. An unlisted option leaves TermInYear unchanged.
-            decimal Term = this.Term;
-
+            // The result is fractional, for example 30 monthly periods give 2.5 years. An
+            // unlisted option leaves TermInYear unchanged.
             if (options == CalculatorCompoundOption.Weekly)
             {
-                this.TermInYear = Term / 52;
+                this.TermInYear = this.Term / 52;
             }
             else if (options == CalculatorCompoundOption.BiWeekly)
             {
-                this.TermInYear = Term / 26;
+                this.TermInYear = this.Term / 26;
             }
             else if (options == CalculatorCompoundOption.Monthly)
             {
-                this.TermInYear = Term / 12;
+                this.TermInYear = this.Term / 12;
             }
             else if (options == CalculatorCompoundOption.Quarterly)
             {
-                this.TermInYear = Term / 4;
+                this.TermInYear = this.Term / 4;
             }
             else if (options == CalculatorCompoundOption.SemiAnnually)
             {
-                this.TermInYear = Term / 2;
+                this.TermInYear = this.Term / 2;
             }
             else if (options == CalculatorCompoundOption.Annually)
             {
-                this.TermInYear = Term / 1;
+                this.TermInYear = this.Term / 1;
             }
         }
 
@@ -887,11 +885,11 @@ namespace CommonLibrary
                     double dFV = 0;
                     double dInterestRate = Convert.ToDouble(InterestRate / 100 / CalculateTerm);
                     double dTerm = Convert.ToDouble(Term);
-                    double dLoanMount = Convert.ToDouble(LoanAmount) * -1;
+                    double dLoanAmount = Convert.ToDouble(LoanAmount) * -1;
                     // The loan amount is passed negated so that Pmt, which uses the cash-flow sign
                     // convention, returns a positive payment. The rate is per period, for example
                     // 6% with CalculateTerm 12 gives 0.005.
-                    MonthlyPayment = Convert.ToDecimal(Microsoft.VisualBasic.Financial.Pmt(dInterestRate, dTerm, dLoanMount, dFV, Microsoft.VisualBasic.DueDate.EndOfPeriod));
+                    MonthlyPayment = Convert.ToDecimal(Microsoft.VisualBasic.Financial.Pmt(dInterestRate, dTerm, dLoanAmount, dFV, Microsoft.VisualBasic.DueDate.EndOfPeriod));
 
                     // The first successful call after construction or Clone keeps the additional
                     // payments and ApplyAll. Every later successful call clears them because the
@@ -923,10 +921,10 @@ namespace CommonLibrary
         /// </summary>
         public void CalculateAmortizationTable()
         {
-            decimal Balance = LoanAmount;
-            decimal amount = 0;
-            decimal additioanlPayment = 0;
+            decimal openingBalance = LoanAmount;
             decimal interest = 0;
+            decimal additionalPayment = 0;
+            decimal closingBalance = 0;
             decimal principal = 0;
             DateTime date = Date;
             decimal rate = CalculateRate();
@@ -935,24 +933,21 @@ namespace CommonLibrary
 
             for (int i = 1; i <= Term; i++)
             {
-                // Here amount holds this period's interest (balance times the periodic rate),
-                // principal is the payment minus that interest, and the variable named interest
-                // holds the closing balance that becomes the next row's opening Balance.
-                // additioanlPayment stays 0 in this method; extra payments are applied by
+                // additionalPayment stays 0 in this method; extra payments are applied by
                 // ReCalculatorAmortizationTable.
-                amount = Balance * rate;
+                interest = openingBalance * rate;
 
-                principal = MonthlyPayment - amount;
+                principal = MonthlyPayment - interest;
 
-                interest = Balance - principal - additioanlPayment;
+                closingBalance = openingBalance - principal - additionalPayment;
 
                 date = UpdateAmortizationTableDate(date);
 
-                FinancialAmortizationData data = new FinancialAmortizationData(i, date, Balance, principal, amount, MonthlyPayment, additioanlPayment, interest);
+                FinancialAmortizationData data = new FinancialAmortizationData(i, date, openingBalance, principal, interest, MonthlyPayment, additionalPayment, closingBalance);
 
                 AmortizationTable.Add(data);
 
-                Balance = interest;
+                openingBalance = closingBalance;
             }
         }
 
@@ -1036,7 +1031,7 @@ namespace CommonLibrary
         public void UpdateAdditionalPayment(decimal dAdditionalPayment, DateTime dtPayment, bool bAddAdditonalPayment, bool userResetCurrecy)
         {
             int term = 0;
-            bool aa = true;
+            bool replaceAmount = true;
 
             foreach (FinancialAmortizationData data in AmortizationTable)
             {
@@ -1049,8 +1044,8 @@ namespace CommonLibrary
                 {
                     data.AdditionalPayment = dAdditionalPayment;
                     AdditonalPaymentList.Clear();
-                    AdditionalPayment dfd = new AdditionalPayment(data.DueDate, dAdditionalPayment);
-                    AdditonalPaymentList.Add(dfd);
+                    AdditionalPayment additionalPayment = new AdditionalPayment(data.DueDate, dAdditionalPayment);
+                    AdditonalPaymentList.Add(additionalPayment);
                 }
                 else
                 {
@@ -1067,9 +1062,9 @@ namespace CommonLibrary
                                 // An existing positive extra payment is replaced only when
                                 // userResetCurrecy is set or the user answers Yes. On No the row
                                 // and the list stay unchanged.
-                                aa = userResetCurrecy ? true : AlertAdditionaPaymentMessage();
+                                replaceAmount = userResetCurrecy ? true : AlertAdditionaPaymentMessage();
 
-                                if (aa)
+                                if (replaceAmount)
                                 {
                                     data.AdditionalPayment = dAdditionalPayment;
 
@@ -1092,9 +1087,9 @@ namespace CommonLibrary
                     {
                         if (data.AdditionalPayment > 0)
                         {
-                            aa = userResetCurrecy ? true : AlertAdditionaPaymentMessage();
+                            replaceAmount = userResetCurrecy ? true : AlertAdditionaPaymentMessage();
 
-                            if (aa)
+                            if (replaceAmount)
                             {
                                 data.AdditionalPayment = dAdditionalPayment;
 
@@ -1123,9 +1118,9 @@ namespace CommonLibrary
                             if (AmortizationTable[term].AdditionalPayment > 0)
                             {
 
-                                aa = userResetCurrecy ? true : AlertAdditionaPaymentMessage();
+                                replaceAmount = userResetCurrecy ? true : AlertAdditionaPaymentMessage();
 
-                                if (aa)
+                                if (replaceAmount)
                                 {
                                     AmortizationTable[term].AdditionalPayment = dAdditionalPayment;
 
@@ -1178,27 +1173,27 @@ namespace CommonLibrary
             // CalculateTerm yields 0, which makes the schedule interest-free.
             if (this.CalculateTerm == 1)
             {
-                result = Convert.ToDecimal(InterestRate / 100);
+                result = InterestRate / 100;
             }
             else if (this.CalculateTerm == 2)
             {
-                result = Convert.ToDecimal(InterestRate / 100 / 2);
+                result = InterestRate / 100 / 2;
             }
             else if (this.CalculateTerm == 4)
             {
-                result = Convert.ToDecimal(InterestRate / 100 / 4);
+                result = InterestRate / 100 / 4;
             }
             else if (this.CalculateTerm == 12)
             {
-                result = Convert.ToDecimal(InterestRate / 100 / 12);
+                result = InterestRate / 100 / 12;
             }
             else if (this.CalculateTerm == 26)
             {
-                result = Convert.ToDecimal(InterestRate / 100 / 26);
+                result = InterestRate / 100 / 26;
             }
             else if (this.CalculateTerm == 52)
             {
-                result = Convert.ToDecimal(InterestRate / 100 / 52);
+                result = InterestRate / 100 / 52;
             }
 
             return result;
@@ -1278,19 +1273,19 @@ namespace CommonLibrary
         /// <returns></returns>
         public string GetYearRemainning()
         {
-            decimal Term = 0;
+            decimal remainingTerms = 0;
             decimal month = 0;
             decimal year = 0;
             string strMonth = "month";
             string strYear = "year";
 
-            // Term becomes the number of the last row still carrying a positive opening amount.
-            // The scan stops at the first paid-off row.
+            // remainingTerms becomes the number of the last row still carrying a positive opening
+            // amount. The scan stops at the first paid-off row.
             foreach (FinancialAmortizationData data in AmortizationTable)
             {
                 if (data.Amount > 0)
                 {
-                    Term = data.Term;
+                    remainingTerms = data.Term;
                 }
                 else
                 {
@@ -1304,33 +1299,33 @@ namespace CommonLibrary
             // at 0.
             if (this.CalculateTerm == 1)
             {
-                year = Math.Floor(Term / 1);
+                year = Math.Floor(remainingTerms / 1);
 
-                month = Term - (year * 1);
+                month = remainingTerms - (year * 1);
             }
             else if (this.CalculateTerm == 2)
             {
-                year = Math.Floor(Term / 2);
+                year = Math.Floor(remainingTerms / 2);
 
-                month = (Term - (year * 2)) * 6;
+                month = (remainingTerms - (year * 2)) * 6;
             }
             else if (this.CalculateTerm == 4)
             {
-                year = Math.Floor(Term / 4);
+                year = Math.Floor(remainingTerms / 4);
 
-                month = (Term - (year * 4)) * 3;
+                month = (remainingTerms - (year * 4)) * 3;
             }
             else if (this.CalculateTerm == 12)
             {
-                year = Math.Floor(Term / 12);
+                year = Math.Floor(remainingTerms / 12);
 
-                month = Term - (year * 12);
+                month = remainingTerms - (year * 12);
             }
             else if (this.CalculateTerm == 26)
             {
-                year = Math.Floor(Term / 26);
+                year = Math.Floor(remainingTerms / 26);
 
-                month = (Term - (year * 26)) / 2;
+                month = (remainingTerms - (year * 26)) / 2;
             }
 
             // The plural is used only above 1, so 0 and 1 read as "year" and "month".
@@ -1353,7 +1348,7 @@ namespace CommonLibrary
         /// <returns></returns>
         private bool AlertAdditionaPaymentMessage()
         {
-            System.Windows.Forms.DialogResult aa;
+            System.Windows.Forms.DialogResult answer;
             string strMessage = string.Empty;
 
             // For 52 and any other value the message text stays empty. The dialog is modal, and
@@ -1379,9 +1374,9 @@ namespace CommonLibrary
                 strMessage = "A payment has been made for this bi-Week, are you sure, you want to change the amount?";
             }
 
-            aa = System.Windows.Forms.MessageBox.Show(strMessage, "Additional Amount", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
+            answer = System.Windows.Forms.MessageBox.Show(strMessage, "Additional Amount", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
 
-            if (aa == System.Windows.Forms.DialogResult.Yes)
+            if (answer == System.Windows.Forms.DialogResult.Yes)
             {
                 return true;
             }
@@ -1402,7 +1397,7 @@ namespace CommonLibrary
             try
             {
                 this.AmortizationTable.Clear();
-                decimal iDiff = 0;
+                decimal interest = 0;
                 decimal balance = 0;
                 decimal loanAmount = LoanAmount;
                 DateTime dt = Date;
@@ -1410,18 +1405,18 @@ namespace CommonLibrary
                 // CalculateTerm 12 gives a rate of 0.01, so row 1 earns 10 and closes at 1010, and
                 // row 2 earns 10.10. Only the date, amount, interest, balance and term of each row
                 // are set.
-                decimal changInRate = InterestRate / CalculateTerm / 100;
+                decimal rate = InterestRate / CalculateTerm / 100;
 
                 for (int i = 1; i <= Term; i++)
                 {
-                    iDiff = loanAmount * changInRate;
-                    balance = loanAmount + iDiff;
+                    interest = loanAmount * rate;
+                    balance = loanAmount + interest;
 
                     dt = UpdateAmortizationTableDate(dt);
                     FinancialAmortizationData data = new FinancialAmortizationData();
                     data.DueDate = dt;
                     data.Amount = loanAmount;
-                    data.Interest = iDiff;
+                    data.Interest = interest;
                     data.Balance = balance;
                     data.Term = i;
                     this.AmortizationTable.Add(data);
@@ -1585,21 +1580,21 @@ namespace CommonLibrary
         public void CalculateFinancialCalculatorTable()
         {
             int term = 1;
-            decimal amount = 0;
-            decimal principal = LoanAmount;
+            decimal interest = 0;
+            decimal balance = LoanAmount;
             // The row count is the whole part of |Term|. Example: -3.7 floors to -4, so the count
             // is recomputed as Floor(3.7) = 3. 10.4 gives 10 rows.
-            double lTerm = Math.Floor(Convert.ToDouble(Term));
+            double rowCount = Math.Floor(Convert.ToDouble(Term));
 
-            if (lTerm < 0)
+            if (rowCount < 0)
             {
-                lTerm = Math.Floor(Convert.ToDouble(Term) * -1);
+                rowCount = Math.Floor(Convert.ToDouble(Term) * -1);
             }
 
             DateTime dt = Date;
             this.AmortizationTable.Clear();
 
-            for (int i = 1; i <= lTerm; i++)
+            for (int i = 1; i <= rowCount; i++)
             {
                 dt = this.UpdateAmortizationTableDate(dt);
 
@@ -1608,11 +1603,11 @@ namespace CommonLibrary
                 // CalculateTerm.
                 if ((this.AnnuityCalculateType == AnnuityOption.AnnuityBGN && i != 1) || this.AnnuityCalculateType == AnnuityOption.AnnuityEnd)
                 {
-                    amount = principal * InterestRate / 100;
+                    interest = balance * InterestRate / 100;
                 }
                 else
                 {
-                    amount = 0;
+                    interest = 0;
                 }
 
                 FinancialAmortizationData data = new FinancialAmortizationData();
@@ -1620,13 +1615,13 @@ namespace CommonLibrary
                 data.DueDate = dt;
                 // Example (end mode): balance 1000, rate 5 and payment 100 give interest 50, a
                 // Principal of 150, a stored Interest of -50 and a new balance of 1150.
-                data.Principal = Downpayment + amount;
-                data.Interest = amount * (-1);
-                data.Balance = principal + data.Principal;
+                data.Principal = Downpayment + interest;
+                data.Interest = interest * (-1);
+                data.Balance = balance + data.Principal;
 
                 this.AmortizationTable.Add(data);
 
-                principal = data.Balance;
+                balance = data.Balance;
 
                 term = i;
             }
@@ -1635,19 +1630,17 @@ namespace CommonLibrary
             // term and date, and when there are no full rows (Term below 1) those are 1 and Date.
             if (Term > 0)
             {
-                bool result = (Term % 1) == 0;
-
-                if (!result)
+                if (Term % 1 != 0)
                 {
-                    // Simplifies to Rebate + principal, the gap between the target future value
+                    // Simplifies to Rebate + balance, the gap between the target future value
                     // (Rebate) and the running balance. Example: balance 1150 and Rebate -1200
                     // give -50.
-                    amount = ((Rebate * -1) - principal) * -1;
+                    interest = ((Rebate * -1) - balance) * -1;
 
                     FinancialAmortizationData data = new FinancialAmortizationData();
-                    data.Principal = Downpayment + (amount * -1);
-                    data.Interest = amount;
-                    data.Balance = principal + (data.Principal * -1);
+                    data.Principal = Downpayment + (interest * -1);
+                    data.Interest = interest;
+                    data.Balance = balance + (data.Principal * -1);
                     data.Term = term;
                     data.DueDate = dt;
 
