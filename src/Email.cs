@@ -81,8 +81,8 @@ namespace CommonLibrary
             //-------------------
             if (!string.IsNullOrEmpty(Cc))
             {
-                string[] Array = Cc.Split(',');
-                foreach (string e in Array)
+                string[] CcArray = Cc.Split(',');
+                foreach (string e in CcArray)
                 {
                     if (!string.IsNullOrEmpty(e) && e.Contains("@"))
                     {
@@ -102,8 +102,8 @@ namespace CommonLibrary
             //-------------------
             if (!string.IsNullOrEmpty(Bcc))
             {
-                string[] Array = Bcc.Split(',');
-                foreach (string e in Array)
+                string[] BccArray = Bcc.Split(',');
+                foreach (string e in BccArray)
                 {
                     if (!string.IsNullOrEmpty(e) && e.Contains("@"))
                     {

@@ -30,9 +30,9 @@ namespace CommonLibrary
         {
             myXmlTextWriter.WriteStartElement("EmailMessages");
 
-            foreach (EmailMessage Email in this)
+            foreach (EmailMessage message in this)
             {
-                Email.GetSerialization(myXmlTextWriter);
+                message.GetSerialization(myXmlTextWriter);
             }
             myXmlTextWriter.WriteEndElement();
         }
@@ -49,9 +49,9 @@ namespace CommonLibrary
 
             foreach (XmlNode Child in Node.ChildNodes)
             {
-                EmailMessage Email = new EmailMessage();
-                Email.LoadSerialization(Child.OuterXml);
-                this.Add(Email);
+                EmailMessage message = new EmailMessage();
+                message.LoadSerialization(Child.OuterXml);
+                this.Add(message);
             }
         }
     }

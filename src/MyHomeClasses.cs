@@ -9,7 +9,7 @@ using System.Globalization;
 
 namespace CommonLibrary
 {
-    #region NewHopmeBudget List
+    #region NewHomeBudget List
     /// <summary>
     /// One line of a new-home cost estimate: a quantity (Unit) times a price (UnitAmount).
     /// </summary>

@@ -15,13 +15,13 @@ namespace CommonLibrary
             : this(execute, null)
         {
         }
-        public RelayCommand(Action executeAction, Func<bool> canExecute)
+        public RelayCommand(Action execute, Func<bool> canExecute)
         {
-            if (executeAction == null)
+            if (execute == null)
             {
                 throw new ArgumentNullException("execute");
             }
-            m_executeCommand = executeAction;
+            m_executeCommand = execute;
             m_canExecuteCommand = canExecute;
         }
 
